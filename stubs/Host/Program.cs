@@ -19,7 +19,7 @@ static class Program
         IPlugin2 plugin = new AppPlugin(new Account { Code = "olx", Id = 1 }, menu);
         foreach (var (text, action) in new (string, Action)[] { ("Reset count", plugin.ResetCount), ("Stop", plugin.Stop), ("Start", () => plugin.Start()) })
         {
-            var button = new Button { Text = text, Dock = DockStyle.Left };
+            var button = new Button { Text = text, Dock = DockStyle.Top };
             button.Click += (sender, e) => action();
             menu.Controls.Add(button);
         }
