@@ -30,6 +30,7 @@ public class FrmRentIe : Form
     public FrmRentIe(Account account, dynamic frmMenu)
     {
         Session = new AppSession(account.Code, account.Id.ToString(), new AppSettings());
+        sessionGrid.SelectedObject = Session;
         Controls.AddRange(new Control[] { resultGrid, sessionGrid, logList });
         ShowData();
     }
@@ -137,7 +138,6 @@ public class FrmRentIe : Form
             BeginInvoke(new Action(ShowData));
             return;
         }
-        sessionGrid.SelectedObject = Session;
         sessionGrid.Refresh();
         resultGrid.DataSource = Session.Results;
         logList.DataSource = Session.Logs;
