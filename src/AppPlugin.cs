@@ -2,7 +2,6 @@
  * Builds one account's working form and its template, then forwards the host's start, stop and
  * reset calls to that form.
  */
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace Obsalin;
