@@ -3,6 +3,7 @@
  * calls on 127.0.0.1 from a JSON list of ads, each with id, title, url, user_id and user.
  */
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -21,10 +22,10 @@ public class OlxServer
     readonly JArray ads;
     readonly HttpListener listener = new HttpListener();
 
-    /// <summary>Starts serving <paramref name="adsJson"/> on a free port.</summary>
-    public OlxServer(string adsJson)
+    /// <summary>Starts serving ads.json, beside the program, on a free port.</summary>
+    public OlxServer()
     {
-        ads = JArray.Parse(adsJson);
+        ads = JArray.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ads.json")));
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
         Url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;

@@ -3,7 +3,6 @@
  * the search "rumah" finds ads 1, 2, 3 and 5 on two pages.
  */
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,7 +12,7 @@ using Xunit;
 
 public class AppPluginTests
 {
-    static readonly OlxServer Olx = new OlxServer(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ads.json")));
+    static readonly OlxServer Olx = new OlxServer();
 
     /// <summary>Searches "rumah" with no waits and hands back the session.</summary>
     static AppSession Run(Action<AppSession> set, AppPlugin plugin = null, bool stop = false)

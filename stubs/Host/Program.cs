@@ -3,7 +3,6 @@
  * at it, and shows a main window whose buttons call the plug-in, and the plug-in's screen.
  */
 using System;
-using System.IO;
 using System.Windows.Forms;
 using Obsalin;
 using Obsalin.Stubs;
@@ -13,7 +12,7 @@ static class Program
     [STAThread]
     static void Main()
     {
-        var olx = new OlxServer(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ads.json")));
+        var olx = new OlxServer();
         Environment.SetEnvironmentVariable("OLX_URL", olx.Url);
         var menu = new Form { Text = "Host" };
         IPlugin2 plugin = new AppPlugin(new Account { Code = "olx", Id = 1 }, menu);
